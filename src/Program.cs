@@ -1,0 +1,4 @@
+using OMSIHolidayGenerator;
+using Uno.UI.Hosting;
+
+UnoPlatformHostBuilder.Create().App(() => new App()).UseX11().Build().Run();
