@@ -11,8 +11,11 @@ namespace OMSIHolidayGenerator.Helpers;
 
 public static class APIHelper
 {
-    private const string countriesUri = "https://date.nager.at/api/v3/AvailableCountries";
-    private const string holidaysUri = "https://date.nager.at/api/v3/PublicHolidays/";
+    // The environment variable HOLIDAY_API, a base address ending in /api/v3/, points these calls
+    // at another server.
+    private static readonly string baseUri = Environment.GetEnvironmentVariable("HOLIDAY_API") ?? "https://date.nager.at/api/v3/";
+    private static readonly string countriesUri = baseUri + "AvailableCountries";
+    private static readonly string holidaysUri = baseUri + "PublicHolidays/";
 
     public static async Task<List<Country>> FetchCountriesAsync()
     {

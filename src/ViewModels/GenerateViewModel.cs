@@ -29,6 +29,7 @@ public class GenerateViewModel : BindableBase
     private DateTimeOffset? _endYear;
     private Visibility _countiesExist;
     private string? _selectedCounty;
+    private int _newestFetch;
 
     public Country SelectedCountry
     {
@@ -36,8 +37,8 @@ public class GenerateViewModel : BindableBase
         set
         {
             SetProperty(ref _selectedCountry, value);
-            // Fire-and-forget: the setter cannot await, and a fetch started by an earlier change
-            // can still add its holidays after this one clears the list.
+            // Fire-and-forget: the setter cannot await; a fetch that a later change overtakes drops
+            // its result.
             FetchHolidays().SafeFireAndForget();
         }
     }
@@ -60,8 +61,8 @@ public class GenerateViewModel : BindableBase
             {
                 SetProperty(ref _startYear, value);
             }
-            // Every change reloads holidays, so one swap fires several fetches whose results may
-            // land in any order.
+            // Every change reloads holidays, so one swap fires several fetches; only the newest
+            // one's result is listed.
             FetchHolidays().SafeFireAndForget();
         }
     }
@@ -139,6 +140,7 @@ public class GenerateViewModel : BindableBase
 
     private async Task FetchHolidays()
     {
+        int fetch = ++_newestFetch;
         // Resets regions and the choice to "All" before the null check, so a half-filled form
         // shows no old holidays or regions.
         Holidays.Clear();
@@ -155,10 +157,14 @@ public class GenerateViewModel : BindableBase
         {
             holidays = await APIHelper.FetchHolidaysAsync(_startYear!.Value.Year, _endYear!.Value.Year, SelectedCountry.CountryCode);
         }
-        catch (Exception ex)
+        catch (Exception ex) when (fetch == _newestFetch)
         {
             ((RelayCommand)ExportHolidaysCommand).RaiseCanExecuteChanged();
             await _dialogService.ShowGeneratePageFetchErrorDialogAsync(ex);
+            return;
+        }
+        if (fetch != _newestFetch)
+        {
             return;
         }
 
