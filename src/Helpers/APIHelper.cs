@@ -19,9 +19,9 @@ public static class APIHelper
 
     public static async Task<List<Country>> FetchCountriesAsync()
     {
-        // A new client per call; this one is never disposed, unlike the one in FetchHolidaysAsync.
-        var httpClient = new HttpClient();
-        var response = await httpClient.GetAsync(countriesUri);
+        // A new client per call, disposed with its response when the call ends.
+        using var httpClient = new HttpClient();
+        using var response = await httpClient.GetAsync(countriesUri);
         if (response.IsSuccessStatusCode)
         {
             var yearContent = await response.Content.ReadAsStringAsync();

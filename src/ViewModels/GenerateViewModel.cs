@@ -120,7 +120,7 @@ public class GenerateViewModel : BindableBase
 
     private async Task FetchCountries()
     {
-        Counties.Clear();
+        Countries.Clear();
         List<Country> countries;
         try
         {
@@ -207,7 +207,7 @@ public class GenerateViewModel : BindableBase
             {
                 holidaysToSave.Add(holiday);
             }
-            else if (holiday.Counties!.Contains(_selectedCounty))
+            else if (holiday.Counties?.Contains(_selectedCounty) == true)
             {
                 holidaysToSave.Add(holiday);
             }
