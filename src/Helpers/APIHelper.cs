@@ -24,12 +24,11 @@ public static class APIHelper
         using var response = await httpClient.GetAsync(countriesUri);
         if (response.IsSuccessStatusCode)
         {
-            var yearContent = await response.Content.ReadAsStringAsync();
+            var countriesContent = await response.Content.ReadAsStringAsync();
             // Null from deserializing, such as a body of "null", becomes an exception so callers
             // always get a list.
-            var countries = JsonSerializer.Deserialize<List<Country>>(yearContent)
+            return JsonSerializer.Deserialize<List<Country>>(countriesContent)
                 ?? throw new Exception("Could not deserialize holidays.");
-            return countries;
         }
         else
         {
