@@ -31,13 +31,13 @@ public static class ExportHelper
                 // Each entry is "[holiday]", the date as yyyyMMdd, the name, then a blank line; 25
                 // December 2024 is written as 20241225.
                 string formattedDate = holiday.Date.ToString("yyyyMMdd");
-                await localWriter.WriteLineAsync($"[holiday]");
-                await localWriter.WriteLineAsync($"{formattedDate}");
-                await localWriter.WriteLineAsync($"{holiday.LocalName}");
+                await localWriter.WriteLineAsync("[holiday]");
+                await localWriter.WriteLineAsync(formattedDate);
+                await localWriter.WriteLineAsync(holiday.LocalName);
                 await localWriter.WriteLineAsync();
-                await engWriter.WriteLineAsync($"[holiday]");
-                await engWriter.WriteLineAsync($"{formattedDate}");
-                await engWriter.WriteLineAsync($"{holiday.Name}");
+                await engWriter.WriteLineAsync("[holiday]");
+                await engWriter.WriteLineAsync(formattedDate);
+                await engWriter.WriteLineAsync(holiday.Name);
                 await engWriter.WriteLineAsync();
             }
         }
