@@ -155,7 +155,7 @@ public class GenerateViewModel : BindableBase
         List<Holiday> holidays;
         try
         {
-            holidays = await APIHelper.FetchHolidaysAsync(_startYear!.Value.Year, _endYear!.Value.Year, SelectedCountry.CountryCode);
+            holidays = await APIHelper.FetchHolidaysAsync(_startYear.Value.Year, _endYear.Value.Year, SelectedCountry.CountryCode);
         }
         catch (Exception ex) when (fetch == _newestFetch)
         {
@@ -233,7 +233,7 @@ public class GenerateViewModel : BindableBase
         }
 
         // Files go straight to the chosen folder path, overwriting any holiday files there.
-        await ExportHelper.ExportAsync(folder.Path, [.. holidaysToSave]);
+        await ExportHelper.ExportAsync(folder.Path, holidaysToSave);
         await _dialogService.ShowGeneratePageDialogAsync("Export Successful", "Holidays have been successfully exported.");
     }
 }
